@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AudioClipArray : MonoBehaviour {
+
+    /// <summary>
+    /// Picks one clip uniformly; integer Range excludes the max, so the index stays valid. Empty
+    /// arrays throw.
+    /// </summary>
+    public AudioClip ChooseClip(AudioClip[] aca) {
+
+        AudioClip returnClip = aca[Random.Range(0, aca.Length)];
+        return returnClip;
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows a one-time hint on the "IT" text object; monolog hints are red.
+/// </summary>
+public class HintTrigger : MonoBehaviour {
+    GameObject infoTex;
+    public string Hint;
+    bool triggered;
+    public bool monolog;
+	// Use this for initialization
+	void Start () {
+        infoTex = GameObject.FindGameObjectWithTag("IT");
+	}
+
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.tag == "Player" && !triggered)
+        {
+
+            // Resets to white first so an earlier monolog color does not carry over.
+            infoTex.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+            if (monolog)
+            {
+                infoTex.GetComponent<TextMesh>().color = new Color(0.8f, 0.035f, 0.043f);
+            }
+            infoTex.GetComponent<InfoTextHandler>().writeToScreen(Hint);
+            triggered = true;
+        }
+    }
+}
