@@ -27,8 +27,7 @@ public class EnemyKillVolume : MonoBehaviour {
             }
             else
             {
-                // This looks up by this object's own tag, not by _tag.
-                enemy = GameObject.FindGameObjectWithTag(this.tag);
+                enemy = GameObject.FindGameObjectWithTag(_tag);
             }
         else
         {
