@@ -39,7 +39,9 @@ public static class Level
         info.gameObject.AddComponent<TextMesh>();
         info.MapName = "Level";
         Add<TextMesh>("Story text", "ST");
-        Add<GameMenu>("Exit to menu", "GUI.Exit").SceneName = "Menu";
+        GameMenu exit = Add<GameMenu>("Exit to menu", "GUI.Exit");
+        exit.SceneName = "Menu";
+        exit.quitToMenu = true;
         Add<AudioSource>("Breath", "Breath");
         Add<AudioSource>("Kill pivot", "KillPivot", new Vector3(0, 1, 0));
 
@@ -112,16 +114,22 @@ public static class Level
         return enemy;
     }
 
+    public static DoorHandler Door(Vector3 position)
+    {
+        DoorHandler door = Add<DoorHandler>("Door", "Door", position);
+        door.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 2, 0.2f);
+        door.gameObject.AddComponent<AudioSource>().clip = Clip(1);
+        return door;
+    }
+
     /// <summary>A key and the door that needs it.</summary>
     public static DoorHandler KeyDoor(Vector3 keyPosition, Vector3 doorPosition)
     {
         KeyHandler key = Add<KeyHandler>("Key", "Key", keyPosition);
         key.gameObject.AddComponent<MeshRenderer>();
         key.gameObject.AddComponent<MeshCollider>();
-        key.gameObject.AddComponent<AudioSource>();
-        DoorHandler door = Add<DoorHandler>("Door", "Door", doorPosition);
-        door.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 2, 0.2f);
-        door.gameObject.AddComponent<AudioSource>();
+        key.gameObject.AddComponent<AudioSource>().clip = Clip(1);
+        DoorHandler door = Door(doorPosition);
         door.reqKeyState = true;
         door.key = key;
         return door;

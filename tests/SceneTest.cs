@@ -1,0 +1,63 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in keeps one scene and one input state, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an empty scene, no saved settings and no keys held.</summary>
+public abstract class SceneTest
+{
+    protected SceneTest()
+    {
+        Host.Unload();
+        PlayerPrefs.DeleteAll();
+        Input.ResetInputAxes();
+        Random.InitState(1);
+    }
+
+    /// <summary>What the info text was last asked to write.</summary>
+    protected static string Written => string.Concat(GameObject.FindGameObjectWithTag("IT").GetComponent<InfoTextHandler>().splitString);
+
+    protected static void Hold(KeyCode key, int frames, float deltaTime = 0.02f)
+    {
+        Input.SetKey(key, true);
+        Host.Frames(frames, deltaTime);
+        Input.SetKey(key, false);
+        Host.Frame(deltaTime);
+    }
+
+    /// <summary>The engine's message that other's collider entered receiver's trigger.</summary>
+    protected static void Enter(Component receiver, Component other, string message = "OnTriggerEnter") =>
+        receiver.SendMessage(message, other.GetComponent<Collider>());
+
+    /// <summary>How far the player moves in one frame.</summary>
+    protected static float Step(PlayerController player, float deltaTime = 0.02f)
+    {
+        Vector3 before = player.transform.position;
+        Host.Frame(deltaTime);
+        return Vector3.Distance(before, player.transform.position);
+    }
+}
+
+/// <summary>A player at the origin, facing +z, with head bob on, started.</summary>
+public abstract class PlayerScene : SceneTest
+{
+    protected readonly PlayerController player;
+    protected readonly GameObject exit;
+
+    protected PlayerScene()
+    {
+        PlayerPrefs.SetInt("Bobbing", 1);
+        player = Level.Player(Vector3.zero);
+        exit = GameObject.FindGameObjectWithTag("GUI.Exit");
+        Host.Frame();
+    }
+
+    /// <summary>An object in front of the player's eyes, that a press of E reaches.</summary>
+    protected static T InFront<T>(string tag) where T : Component
+    {
+        T thing = Level.Add<T>(tag, tag, new Vector3(0, 1, 2));
+        thing.gameObject.AddComponent<BoxCollider>();
+        return thing;
+    }
+}
