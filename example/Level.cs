@@ -85,8 +85,12 @@ public static class Level
     /// <summary>An enemy that waits for its door, with its music, patrol points, scanner and viewing range.</summary>
     public static Enemy Enemy(Vector3 position, GameObject door, params Vector3[] patrol)
     {
-        Add<AudioSource>("Chase music", "ChaseMusic");
-        Add<AudioSource>("Hide music", "HideMusic");
+        foreach (string music in new[] { "ChaseMusic", "HideMusic" })
+        {
+            AudioSource source = Add<AudioSource>(music, music);
+            source.clip = Clip(60);
+            source.loop = true;
+        }
         GameObject body = Thing("Enemy", "Enemy", position);
         body.AddComponent<MeshFilter>();
         body.AddComponent<AudioSource>();

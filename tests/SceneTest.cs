@@ -39,17 +39,28 @@ public abstract class SceneTest
     }
 }
 
-/// <summary>A player at the origin, facing +z, with head bob on, started.</summary>
+/// <summary>
+/// A player at the origin, facing +z, with head bob on, and on asking an enemy 10 ahead that waits
+/// for its door, patrolling two points 7 ahead; all started.
+/// </summary>
 public abstract class PlayerScene : SceneTest
 {
     protected readonly PlayerController player;
     protected readonly GameObject exit;
+    protected readonly DoorHandler door;
+    protected readonly Enemy enemy;
 
-    protected PlayerScene()
+    protected PlayerScene(bool withEnemy = false)
     {
         PlayerPrefs.SetInt("Bobbing", 1);
         player = Level.Player(Vector3.zero);
         exit = GameObject.FindGameObjectWithTag("GUI.Exit");
+        if (withEnemy)
+        {
+            door = Level.Door(new Vector3(5, 1, 5));
+            door.openState = true;
+            enemy = Level.Enemy(new Vector3(0, 0, 10), door.gameObject, new Vector3(0, 0, 7), new Vector3(2, 0, 7));
+        }
         Host.Frame();
     }
 
