@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in keeps one scene and one input state, so the tests run one at a time.
@@ -13,7 +14,10 @@ public abstract class SceneTest
         PlayerPrefs.DeleteAll();
         Input.ResetInputAxes();
         Random.InitState(1);
+        SceneManager.LoadScene("");
     }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
 
     /// <summary>What the info text was last asked to write.</summary>
     protected static string Written => string.Concat(GameObject.FindGameObjectWithTag("IT").GetComponent<InfoTextHandler>().splitString);
