@@ -172,10 +172,12 @@ public class EnemyTests : PlayerScene
     [Fact]
     public void APatrolGroupTriggerHandsItsPointsToTheEnemyAndSendsALostOneThere()
     {
+        // With seed 1, Patrol picks walking, so the run comes from RunToGroup.
         WakeAndHide();
         PatrolGroupTrigger group = Level.Add<PatrolGroupTrigger>("Patrol group");
         group.patrolPositions = new[] { Level.Thing("Far point", position: new Vector3(40, 0, 0)).transform };
         Host.Frame();
+        Random.InitState(1);
         Enter(group, player);
         Assert.Same(group.patrolPositions, enemy.patrolPositions);
         Assert.Equal(new Vector3(40, 0, 0), agent.destination);

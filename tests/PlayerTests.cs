@@ -48,6 +48,7 @@ public class PlayerTests : PlayerScene
         Input.SetKey(KeyCode.LeftShift, true);
         Host.Frame();
         Enter(player, Level.Add<BoxCollider>("No running", "DisableRun"));
+        Host.Frame();
         Assert.Equal(0.1f, Step(player), 3);
 
         Enter(player, Level.Add<BoxCollider>("Running", "EnableRun"));
