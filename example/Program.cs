@@ -19,24 +19,15 @@ Show("clicked New game");
 menu.yes.SendMessage("OnMouseDown");
 PlayerController player = PlayUntilLoad("clicked Yes");
 
-Input.SetKey(KeyCode.E, true);
-Host.Frame();
-Input.SetKey(KeyCode.E, false);
-Play("looked at the key and pressed E", 60);
-Level.Press(KeyCode.E);
-Play("pressed E at the door", 30);
+Press(KeyCode.E, "looked at the key and pressed E", 60);
+Press(KeyCode.E, "pressed E at the door", 30);
 Turn(90);
-Level.Press(KeyCode.E);
-Play("turned to the note and pressed E", 40);
-Level.Press(KeyCode.Space);
-Play("pressed Space", 5);
-Level.Press(KeyCode.Escape);
-Play("pressed Escape", 5);
-Level.Press(KeyCode.Escape);
-Play("pressed Escape again", 5);
+Press(KeyCode.E, "turned to the note and pressed E", 40);
+Press(KeyCode.Space, "pressed Space", 5);
+Press(KeyCode.Escape, "pressed Escape", 5);
+Press(KeyCode.Escape, "pressed Escape again", 5);
 Turn(180);
-Level.Press(KeyCode.E);
-Play("turned to the closet and pressed E", 100);
+Press(KeyCode.E, "turned to the closet and pressed E", 100);
 Input.SetKey(KeyCode.E, true);
 Play("held E", 5);
 Input.SetKey(KeyCode.E, false);
@@ -87,6 +78,12 @@ void Turn(float degrees)
     Host.Frame();
 }
 
+void Press(KeyCode key, string what, int frames)
+{
+    Level.Press(key);
+    Play(what, frames);
+}
+
 void Play(string what, int frames)
 {
     Host.Frames(frames);
@@ -111,5 +108,6 @@ void Show(string what)
     if (player != null)
     {
         screen.WriteLine($"   player at {player.transform.position}, hiding {player.GetComponent<PlayerController>().hiding}; enemy at {enemy.transform.position}");
+        screen.WriteLine($"   door open {GameObject.FindGameObjectWithTag("Door").GetComponent<DoorHandler>().open}");
     }
 }
