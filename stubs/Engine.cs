@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name;
-
         /// <summary>Takes a GameObject, its components and its children out of the scene.</summary>
         public static void Destroy(Object obj)
         {

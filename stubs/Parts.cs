@@ -27,8 +27,6 @@ namespace UnityEngine
             playedTime = 0;
         }
 
-        public void Stop() => isPlaying = false;
-
         internal void Advance(float deltaTime)
         {
             playedTime += deltaTime;

@@ -64,11 +64,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-
-        public Collision(GameObject other)
-        {
-            gameObject = other;
-        }
     }
 
     public static class Physics
