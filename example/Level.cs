@@ -23,11 +23,11 @@ public static class Level
 
     public static AudioClip[] Clips => new[] { Clip(0.5f) };
 
-    /// <summary>Holds a key down for one frame, then lets it go for one.</summary>
-    public static void Press(KeyCode key)
+    /// <summary>Holds a key down for some frames, then lets it go for one.</summary>
+    public static void Press(KeyCode key, int frames = 1)
     {
         Input.SetKey(key, true);
-        Host.Frame();
+        Host.Frames(frames);
         Input.SetKey(key, false);
         Host.Frame();
     }

@@ -151,11 +151,11 @@ public class ItemTests : PlayerScene
         Closet closet = InFront<Closet>("Closet");
         closet.insidePoint = Level.Thing("Inside", position: new Vector3(0, 0, 2)).transform;
         closet.outsidePoint = Level.Thing("Outside", position: new Vector3(0, 0, 1)).transform;
-        Hold(KeyCode.E, 10);
+        Level.Press(KeyCode.E, 10);
         Assert.Equal(closet.insidePoint.position, player.transform.position);
         Assert.True(player.hiding && closet.hiding);
 
-        Hold(KeyCode.E, 50);
+        Level.Press(KeyCode.E, 50);
         Assert.Equal(closet.outsidePoint.position, player.transform.position);
         Assert.False(player.hiding || closet.hiding);
     }

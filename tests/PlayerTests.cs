@@ -14,7 +14,7 @@ public class PlayerTests : PlayerScene
         Assert.Equal(3, player.transform.eulerAngles.y, 3);
         Assert.Equal(80, player.playerHead.transform.localEulerAngles.x, 3);
 
-        Hold(KeyCode.W, 30);
+        Level.Press(KeyCode.W, 30);
         Assert.Equal(3, player.transform.position.magnitude, 3);
         Assert.NotEqual(1, player.playerHead.transform.localPosition.y, 3);
         Assert.Same(player.stoneSteps[0], player.GetComponent<AudioSource>().clip);

@@ -22,14 +22,6 @@ public abstract class SceneTest
     /// <summary>What the info text was last asked to write.</summary>
     protected static string Written => string.Concat(GameObject.FindGameObjectWithTag("IT").GetComponent<InfoTextHandler>().splitString);
 
-    protected static void Hold(KeyCode key, int frames, float deltaTime = 0.02f)
-    {
-        Input.SetKey(key, true);
-        Host.Frames(frames, deltaTime);
-        Input.SetKey(key, false);
-        Host.Frame(deltaTime);
-    }
-
     /// <summary>The engine's message that other's collider entered receiver's trigger.</summary>
     protected static void Enter(Component receiver, Component other, string message = "OnTriggerEnter") =>
         receiver.SendMessage(message, other.GetComponent<Collider>());
