@@ -70,7 +70,7 @@ namespace UnityEngine
     {
         /// <summary>
         /// The nearest enabled collider of an active object in the mask, skipping any box that
-        /// holds the ray's origin.
+        /// holds the ray's origin. A ray along a box's face gives NaN, which counts as a miss.
         /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
         {
@@ -84,10 +84,6 @@ namespace UnityEngine
                 {
                     float low = (center[axis] - extents[axis] - ray.origin[axis]) / ray.direction[axis];
                     float high = (center[axis] + extents[axis] - ray.origin[axis]) / ray.direction[axis];
-                    if (float.IsNaN(low) || float.IsNaN(high))
-                    {
-                        near = far = -1;
-                    }
                     near = System.Math.Max(near, System.Math.Min(low, high));
                     far = System.Math.Min(far, System.Math.Max(low, high));
                 }
