@@ -64,7 +64,7 @@ public class EnemyKillVolume : MonoBehaviour {
             print("delete");
             muteMusic = true;
         }
-        if (useTag && (col.gameObject.tag == this.tag || col.gameObject.tag == "Player" && enemy != null))
+        if (useTag && (col.gameObject.tag == _tag || col.gameObject.tag == "Player" && enemy != null))
         {
             Destroy(enemy.gameObject);
             muteMusic = true;

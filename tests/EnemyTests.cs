@@ -157,15 +157,17 @@ public class EnemyTests : PlayerScene
         Assert.True(Music("ChaseMusic").volume < 0.1f && Music("HideMusic").volume < 0.1f);
     }
 
-    [Fact]
-    public void AKillVolumeWithUseTagRemovesTheEnemyOfItsTagWhenThePlayerEnters()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AKillVolumeWithUseTagRemovesTheEnemyOfItsTagWhenItOrThePlayerEnters(bool enemyEnters)
     {
         enemy.tag = "Second enemy";
         EnemyKillVolume volume = Level.Add<EnemyKillVolume>("Kill volume", "KillVolume");
         volume.useTag = true;
         volume._tag = "Second enemy";
         Host.Frame();
-        Enter(volume, player);
+        Enter(volume, enemyEnters ? enemy : player);
         Assert.True(enemy == null && volume != null);
     }
 
