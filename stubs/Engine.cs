@@ -89,8 +89,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         /// <summary>
-        /// Adds the required components first, and leaves null public strings and arrays empty,
-        /// as the engine's serializer does.
+        /// Adds the required components first, and leaves null public strings, arrays and events
+        /// empty, as the engine's serializer does.
         /// </summary>
         public Component AddComponent(Type type)
         {
@@ -112,6 +112,10 @@ namespace UnityEngine
                 else if (field.FieldType.IsArray)
                 {
                     field.SetValue(part, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+                }
+                else if (field.FieldType == typeof(Events.UnityEvent))
+                {
+                    field.SetValue(part, new Events.UnityEvent());
                 }
             }
             components.Add(part);

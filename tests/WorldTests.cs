@@ -213,7 +213,6 @@ public class WorldTests : PlayerScene
         flicker.timeOut = 1;
         flicker.materialsToFlick = new[] { new Material() };
         flicker.screenOverlay = Overlay;
-        flicker.onBurnOut = new UnityEngine.Events.UnityEvent();
         bool burntOut = false;
         flicker.onBurnOut.AddListener(() => burntOut = true);
         Host.Frame();
