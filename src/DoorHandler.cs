@@ -35,7 +35,7 @@ public class DoorHandler : MonoBehaviour {
 
     public void attemtOpen()
     {
-        if (open)
+        if (open && !brokenState)
         {
             return;
         }

@@ -34,19 +34,22 @@ public class ItemTests : PlayerScene
         Assert.Equal(message ?? "Level", Written);
     }
 
-    [Fact]
-    public void LockDoorTriggerBreaksTheDoorAndSwingsItOpenToUnlock()
+    [Theory]
+    [InlineData(false, 0)]
+    [InlineData(true, 90)]
+    public void LockDoorTriggerBreaksAnOpenedDoorAndShutsItOrSwingsItOpenToUnlock(bool unlockDoor, float angle)
     {
         DoorHandler door = Level.Door(new Vector3(0, 1, 2));
         door.openState = true;
+        Level.Press(KeyCode.E);
         LockDoorTrigger trigger = Level.Add<LockDoorTrigger>("Lock");
         trigger.door = door.gameObject;
-        trigger.unlockDoor = true;
+        trigger.unlockDoor = unlockDoor;
         Enter(trigger, player);
         Assert.True(door.brokenState && !door.openState);
-        Assert.Equal(90, door.transform.localEulerAngles.y, 3);
+        Assert.Equal(angle, door.transform.localEulerAngles.y, 3);
         Level.Press(KeyCode.E);
-        Assert.False(door.open);
+        Assert.Equal("The door is broken, it won't open.", Written);
     }
 
     [Fact]
