@@ -381,7 +381,7 @@ public class Enemy : MonoBehaviour
         }
         else
         {
-            scanningObject.transform.rotation = new Quaternion(90f,0f,0f,0f);
+            scanningObject.transform.rotation = Quaternion.Euler(90f,0f,0f);
         }
         
 

@@ -71,6 +71,7 @@ public class EnemyTests : PlayerScene
         Object.Destroy(WakeAndHide());
         Host.Frames(2);
         Assert.True(enemy.looseFromSight);
+        Assert.Equal(new Vector3(0, -1, 0), enemy.scanningObject.transform.forward);
 
         Enter(enemy.viewingRange.transform, player);
         Host.Frame();
