@@ -134,7 +134,7 @@ public class Enemy : MonoBehaviour
             }
             if(Door != null)
             {
-                Door.transform.localEulerAngles = new Vector3(this.transform.rotation.x, this.transform.rotation.y+90, transform.rotation.z);
+                Door.transform.localEulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y+90, transform.eulerAngles.z);
             }
         }
         // The chase toward goal applies only while the player is visible and not lost. Clearing

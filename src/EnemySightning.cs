@@ -38,9 +38,7 @@ public class EnemySightning : MonoBehaviour {
             if(openTheseDoors != null) { 
             foreach (GameObject door in openTheseDoors)
             {
-                // Uses quaternion components of this trigger's rotation, not Euler degrees, so the
-                // door yaw ends up near 90.
-                door.transform.localEulerAngles = new Vector3(transform.rotation.x, transform.rotation.y + 90, transform.rotation.z);
+                door.transform.localEulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y + 90, transform.eulerAngles.z);
             }
             }
         }

@@ -27,7 +27,7 @@ public class LockDoorTrigger : MonoBehaviour {
             door.GetComponent<DoorHandler>().mechanismMachineState = false;
             // The door's local angles are taken from this trigger's rotation values, with y kept
             // as it is for locking.
-            door.transform.localEulerAngles = new Vector3(this.transform.rotation.x, this.transform.rotation.y, this.transform.rotation.z);
+            door.transform.localEulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
         }
         if (col.gameObject.tag == "Player" && unlockDoor)
         {
@@ -36,7 +36,7 @@ public class LockDoorTrigger : MonoBehaviour {
             door.GetComponent<DoorHandler>().reqKeyState = false;
             door.GetComponent<DoorHandler>().mechanismState = false;
             door.GetComponent<DoorHandler>().mechanismMachineState = false;
-            door.transform.localEulerAngles = new Vector3(this.transform.rotation.x, this.transform.rotation.y + 90, this.transform.rotation.z);
+            door.transform.localEulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y + 90, this.transform.eulerAngles.z);
         }
     }
 }

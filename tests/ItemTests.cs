@@ -35,14 +35,15 @@ public class ItemTests : PlayerScene
     }
 
     [Theory]
-    [InlineData(false, 0)]
-    [InlineData(true, 90)]
+    [InlineData(false, 30)]
+    [InlineData(true, 120)]
     public void LockDoorTriggerBreaksAnOpenedDoorAndShutsItOrSwingsItOpenToUnlock(bool unlockDoor, float angle)
     {
         DoorHandler door = Level.Door(new Vector3(0, 1, 2));
         door.openState = true;
         Level.Press(KeyCode.E);
         LockDoorTrigger trigger = Level.Add<LockDoorTrigger>("Lock");
+        trigger.transform.eulerAngles = new Vector3(0, 30, 0);
         trigger.door = door.gameObject;
         trigger.unlockDoor = unlockDoor;
         Enter(trigger, player);
