@@ -250,7 +250,7 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
 
-        if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.E))
+        if ((Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.E)) && currentInteractible != null)
         {
             if (currentInteractible.gameObject.tag == "Door")
             {
@@ -293,7 +293,7 @@ public class PlayerController : MonoBehaviour
                     readingNote = true;
                     playerHead.GetComponent<ScreenOverlay>().enabled = true;
                     playerHead.GetComponent<ScreenOverlay>().intensity = 0.8f;
-                    currentNote = interactionHit.transform.gameObject;
+                    currentNote = currentInteractible;
                 }
             }
             if (currentInteractible.gameObject.tag == "Phone")

@@ -106,6 +106,7 @@ public class PlayerTests : PlayerScene
     [Fact]
     public void ReadingANoteShowsItsTextAndHintAndSpacePutsItAway()
     {
+        Level.Press(KeyCode.E);
         Note note = InFront<Note>("Note");
         note.gameObject.AddComponent<AudioSource>();
         note.pickUpSounds = Level.Clips;
@@ -114,6 +115,9 @@ public class PlayerTests : PlayerScene
         TextMesh story = GameObject.FindGameObjectWithTag("ST").GetComponent<TextMesh>();
         ScreenOverlay overlay = player.playerHead.GetComponent<ScreenOverlay>();
         Host.Frame();
+        Input.SetAxis("Mouse Y", 100);
+        Host.Frame();
+        Input.ResetInputAxes();
         Level.Press(KeyCode.E);
         Assert.StartsWith("What is happening to me?", story.text);
         Assert.Equal("Space puts it away.", Written);
