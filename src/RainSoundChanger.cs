@@ -29,8 +29,7 @@ public class RainSoundChanger : MonoBehaviour {
             }
             if (setLoop)
             {
-                // Turns looping off, so the clip plays once.
-                g.GetComponent<AudioSource>().loop = false;
+                g.GetComponent<AudioSource>().loop = true;
             }
         }
 	}

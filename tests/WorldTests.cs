@@ -186,10 +186,9 @@ public class WorldTests : PlayerScene
     }
 
     [Fact]
-    public void TheRainSoundChangesOnceWithoutLooping()
+    public void TheRainSoundChangesOnceAndLoops()
     {
         AudioSource rain = Level.Add<AudioSource>("Rain", "Rain");
-        rain.loop = true;
         RainSoundChanger changer = Level.Add<RainSoundChanger>("Indoors");
         changer.Tag = "Rain";
         changer.soundToChangeTo = Level.Clip(5);
@@ -198,7 +197,7 @@ public class WorldTests : PlayerScene
         Host.Frame();
         Enter(changer, player);
         Assert.Same(changer.soundToChangeTo, rain.clip);
-        Assert.True(rain.isPlaying && !rain.loop);
+        Assert.True(rain.isPlaying && rain.loop);
         rain.clip = null;
         Enter(changer, player);
         Assert.Null(rain.clip);
