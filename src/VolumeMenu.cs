@@ -13,7 +13,9 @@ public class VolumeMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		PlayerPrefs.SetFloat ("Volume", volume);
+		if (!PlayerPrefs.HasKey ("Volume")) {
+			PlayerPrefs.SetFloat ("Volume", volume);
+		}
 		
 
 		volume = PlayerPrefs.GetFloat ("Volume");

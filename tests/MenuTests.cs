@@ -60,9 +60,12 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void VolumeStepsRoundDownToTenthsWithinATenthAndOne()
+    public void VolumeStartsAtTheSavedOneAndStepsRoundDownToTenthsWithinATenthAndOne()
     {
         PlayerPrefs.SetFloat("Volume", 0.95f);
+        VolumeMenu.volume = 1;
+        Click(menu.options, 1);
+        Assert.Equal(0.95f, AudioListener.volume);
         menu.volume.value = -0.2f;
         Click(menu.volume);
         Assert.Equal(0.7f, AudioListener.volume, 5);
