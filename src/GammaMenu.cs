@@ -20,9 +20,9 @@ public class GammaMenu : MonoBehaviour {
     {
         GUISound.clip = buttonClick;
         GUISound.Play();
-        // Floor to tenths: 0.5 + 0.1 gives 6 after *10, so 0.6; float error can floor one step
-        // low.
-        float newValue = Mathf.FloorToInt((PlayerPrefs.GetFloat("Gamma") + value)*10);
+        // Floor to tenths: 0.5 + 0.1 gives 6 after *10, so 0.6; the 0.001 keeps float error, such
+        // as 0.7 - 0.1 giving 5.9999995, from flooring one step low.
+        float newValue = Mathf.FloorToInt((PlayerPrefs.GetFloat("Gamma") + value)*10 + 0.001f);
         newValue = newValue / 10;
         if (newValue <= 0)
         {

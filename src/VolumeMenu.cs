@@ -29,7 +29,7 @@ public class VolumeMenu : MonoBehaviour {
 		GUISound.Play ();
 		// Rounds down to a tenth, then clamps to 0.1–1.0, so the sound is never muted. For
 		// example, a saved 0.95 plus a value of -0.2 gives 7.5, floored to 7, so 0.7.
-		float newVolume = Mathf.FloorToInt ((PlayerPrefs.GetFloat ("Volume") + value)*10);
+		float newVolume = Mathf.FloorToInt ((PlayerPrefs.GetFloat ("Volume") + value)*10 + 0.001f);
 		newVolume /= 10;
 		newVolume = Mathf.Clamp (newVolume, 0.1f, 1.0f);
 
