@@ -52,7 +52,10 @@ public class Menu : MonoBehaviour {
                         PlayerPrefSetVector3(Vector3.zero, "SavePosition");
                     }
 
-                    SceneManager.LoadScene(SceneName);
+                    if (!exit && !continueGame)
+                    {
+                        SceneManager.LoadScene(SceneName);
+                    }
                     if (exit)
                     {
                         Application.Quit();
