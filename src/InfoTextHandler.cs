@@ -17,6 +17,7 @@ public class InfoTextHandler : MonoBehaviour {
     {
         // Messages written later stay 3 seconds; the initial value 2 covers the first one.
         resetTimer = 3;
+        reset = false;
         splitString.Clear();
         i = 0;
         TextMesh tMesh = GetComponent<TextMesh>();
