@@ -8,7 +8,6 @@ public class AudioClipArray : MonoBehaviour {
     /// </summary>
     public AudioClip ChooseClip(AudioClip[] aca) {
 
-        AudioClip returnClip = aca[Random.Range(0, aca.Length)];
-        return returnClip;
+        return aca[Random.Range(0, aca.Length)];
     }
 }

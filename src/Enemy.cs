@@ -217,7 +217,7 @@ public class Enemy : MonoBehaviour
         {
             AI();
         }
-        Debug.DrawRay(scanningObject.transform.transform.position, scanningObject.transform.forward * 2f, Color.green, 50f);
+        Debug.DrawRay(scanningObject.transform.position, scanningObject.transform.forward * 2f, Color.green, 50f);
     }
 
     public void setIdle()
@@ -361,11 +361,8 @@ public class Enemy : MonoBehaviour
     }
     private float getDistanceToPlayer()
     {
-        var Distance = transform.position;
-
         // Only X and Z are used, so height is ignored. For example, dx 6 and dz 8 give 10.
-        float diagonalDistance = Mathf.Sqrt(Mathf.Pow(Distance.x - playerPosition.position.x, 2)+Mathf.Pow(transform.position.z - playerPosition.position.z, 2));
-        return diagonalDistance;
+        return Mathf.Sqrt(Mathf.Pow(transform.position.x - playerPosition.position.x, 2)+Mathf.Pow(transform.position.z - playerPosition.position.z, 2));
     }
 
     private bool Scanning()

@@ -20,8 +20,7 @@ public class InfoTextHandler : MonoBehaviour {
         reset = false;
         splitString.Clear();
         i = 0;
-        TextMesh tMesh = GetComponent<TextMesh>();
-        tMesh.text = string.Empty;
+        GetComponent<TextMesh>().text = string.Empty;
 
         foreach (char letter in text)
         {

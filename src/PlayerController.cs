@@ -371,7 +371,6 @@ public class PlayerController : MonoBehaviour
 
             Vector3 forward = transform.TransformDirection(Vector3.forward);
             Vector3 right = transform.TransformDirection(Vector3.right);
-            Vector3 up = transform.TransformDirection(Vector3.up);
 
             if (!caught)
             {
@@ -408,8 +407,7 @@ public class PlayerController : MonoBehaviour
 
         // Zeroing angular velocity every frame keeps collisions from spinning the body. Yaw only
         // comes from the Rotate call above.
-        Rigidbody rigidbody = GetComponent<Rigidbody>();
-        rigidbody.angularVelocity = new Vector3(0, 0, 0);
+        GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, 0);
 
         if (readingNote == true && Input.GetKeyDown(KeyCode.Space) && !inMenu)
         {
@@ -713,8 +711,7 @@ public class PlayerController : MonoBehaviour
 
         if (floorPrevention)
         {
-            Vector3 tempPos = transform.position;
-            if (tempPos.y < minHeight)
+            if (transform.position.y < minHeight)
             {
 
                 transform.position = new Vector3(transform.position.x, minHeight + 0.01f, transform.position.z);
