@@ -30,7 +30,7 @@ public class EnemySightning : MonoBehaviour {
             if (g == null)
             {
                 // A pre-assigned g is reused instead of spawning a new enemy.
-                g = (GameObject)Instantiate(enemy, spawn.position, Quaternion.identity);
+                g = Instantiate(enemy, spawn.position, Quaternion.identity);
             }
             instEnemy = g;
             isTriggered = true;

@@ -40,9 +40,9 @@ namespace UnityEngine
         }
 
         /// <summary>Copies a GameObject with its components and their field values.</summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = (GameObject)original;
+            GameObject source = original as GameObject;
             GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag, layer = source.layer };
             copy.SetActive(source.activeSelf);
             foreach (Component part in source.components.Where(c => !(c is Transform)))
@@ -57,7 +57,7 @@ namespace UnityEngine
             }
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return copy;
+            return copy as T;
         }
     }
 
