@@ -6,8 +6,8 @@ public class AudioClipArray : MonoBehaviour {
     /// Picks one clip uniformly; integer Range excludes the max, so the index stays valid. Empty
     /// arrays throw.
     /// </summary>
-    public AudioClip ChooseClip(AudioClip[] aca) {
+    public AudioClip ChooseClip(AudioClip[] clips) {
 
-        return aca[Random.Range(0, aca.Length)];
+        return clips[Random.Range(0, clips.Length)];
     }
 }

@@ -4,13 +4,13 @@ using UnityEngine;
 /// Shows a one-time hint on the "IT" text object; monolog hints are red.
 /// </summary>
 public class HintTrigger : MonoBehaviour {
-    GameObject infoTex;
+    GameObject infoText;
     public string Hint;
     bool triggered;
     public bool monolog;
 	// Use this for initialization
 	void Start () {
-        infoTex = GameObject.FindGameObjectWithTag("IT");
+        infoText = GameObject.FindGameObjectWithTag("IT");
 	}
 
     private void OnTriggerEnter(Collider col)
@@ -19,12 +19,12 @@ public class HintTrigger : MonoBehaviour {
         {
 
             // Resets to white first so an earlier monolog color does not carry over.
-            infoTex.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+            infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
             if (monolog)
             {
-                infoTex.GetComponent<TextMesh>().color = new Color(0.8f, 0.035f, 0.043f);
+                infoText.GetComponent<TextMesh>().color = new Color(0.8f, 0.035f, 0.043f);
             }
-            infoTex.GetComponent<InfoTextHandler>().writeToScreen(Hint);
+            infoText.GetComponent<InfoTextHandler>().writeToScreen(Hint);
             triggered = true;
         }
     }

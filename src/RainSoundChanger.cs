@@ -3,7 +3,7 @@ using UnityEngine;
 public class RainSoundChanger : MonoBehaviour {
 
     public string Tag;
-    GameObject g;
+    GameObject soundObject;
     public AudioClip soundToChangeTo;
     public bool onlyOnce;
     bool triggered;
@@ -12,16 +12,16 @@ public class RainSoundChanger : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        g = GameObject.FindGameObjectWithTag(Tag);
+        soundObject = GameObject.FindGameObjectWithTag(Tag);
 	}
 	
 	void OnTriggerEnter (Collider col) {
         // Re-entering while this clip is already assigned does nothing, so the sound is not
         // restarted.
-        if (col.gameObject.tag == "Player" && !triggered && g.GetComponent<AudioSource>().clip != soundToChangeTo)
+        if (col.gameObject.tag == "Player" && !triggered && soundObject.GetComponent<AudioSource>().clip != soundToChangeTo)
         {
-            g.GetComponent<AudioSource>().clip = soundToChangeTo;
-            g.GetComponent<AudioSource>().Play();
+            soundObject.GetComponent<AudioSource>().clip = soundToChangeTo;
+            soundObject.GetComponent<AudioSource>().Play();
             print("Sound changed");
             if (onlyOnce)
             {
@@ -29,7 +29,7 @@ public class RainSoundChanger : MonoBehaviour {
             }
             if (setLoop)
             {
-                g.GetComponent<AudioSource>().loop = true;
+                soundObject.GetComponent<AudioSource>().loop = true;
             }
         }
 	}
