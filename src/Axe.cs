@@ -11,7 +11,7 @@ public class Axe : MonoBehaviour {
     public void PickUp()
     {
         pickedUp = true;
-        infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+        infoText.GetComponent<TextMesh>().color = Color.white;
         infoText.GetComponent<InfoTextHandler>().writeToScreen("You picked up an axe!");
         GetComponent<MeshRenderer>().enabled = false;
         GetComponent<Collider>().enabled = false;

@@ -10,7 +10,7 @@ public class Barrier : MonoBehaviour {
 
     public void AttemptBreak()
     {
-        infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+        infoText.GetComponent<TextMesh>().color = Color.white;
         if (axe.pickedUp)
         {
             infoText.GetComponent<InfoTextHandler>().writeToScreen("You broke the barrier!");

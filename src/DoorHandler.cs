@@ -69,7 +69,7 @@ public class DoorHandler : MonoBehaviour {
 
     void writeInfo(string text)
     {
-        infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+        infoText.GetComponent<TextMesh>().color = Color.white;
         infoText.GetComponent<InfoTextHandler>().writeToScreen(text);
     }
 }

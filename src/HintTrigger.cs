@@ -19,7 +19,7 @@ public class HintTrigger : MonoBehaviour {
         {
 
             // Resets to white first so an earlier monolog color does not carry over.
-            infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+            infoText.GetComponent<TextMesh>().color = Color.white;
             if (monolog)
             {
                 infoText.GetComponent<TextMesh>().color = new Color(0.8f, 0.035f, 0.043f);

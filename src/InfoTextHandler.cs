@@ -62,7 +62,7 @@ public class InfoTextHandler : MonoBehaviour {
                 tMesh.text = string.Empty;
                 reset = false;
                 resetTimer = 2;
-                tMesh.color = new Color(1f, 1f, 1f);
+                tMesh.color = Color.white;
             }
         }
 	}

@@ -10,7 +10,7 @@ public class KeyHandler : MonoBehaviour {
     public void pickUp()
     {
         unlocked = true;
-        infoText.GetComponent<TextMesh>().color = new Color(1f, 1f, 1f);
+        infoText.GetComponent<TextMesh>().color = Color.white;
         infoText.GetComponent<InfoTextHandler>().writeToScreen("You picked up a key!");
         GetComponent<MeshRenderer>().enabled = false;
         // The renderer and collider are disabled rather than the object, so the AudioSource can

@@ -68,7 +68,7 @@ public class Note : MonoBehaviour {
         if (OptionalHint != string.Empty && !hintGiven)
         {
             // Forces the info text to opaque white before the hint is written.
-            infoText.GetComponent<TextMesh>().color = new Color(1, 1, 1);
+            infoText.GetComponent<TextMesh>().color = Color.white;
             infoText.GetComponent<InfoTextHandler>().writeToScreen(OptionalHint);
             if (hintOnlyOnce)
             {

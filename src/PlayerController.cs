@@ -407,7 +407,7 @@ public class PlayerController : MonoBehaviour
 
         // Zeroing angular velocity every frame keeps collisions from spinning the body. Yaw only
         // comes from the Rotate call above.
-        GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, 0);
+        GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 
         if (readingNote == true && Input.GetKeyDown(KeyCode.Space) && !inMenu)
         {
@@ -590,9 +590,9 @@ public class PlayerController : MonoBehaviour
             if (Input.GetKeyUp(KeyCode.LeftControl) && !Physics.Raycast(crouchRay, out croughHit, 4) || (!Input.GetKey(KeyCode.LeftControl) && !Physics.Raycast(crouchRay, out croughHit, 4)))
             {
                 GetComponent<CapsuleCollider>().height = startScale;
-                GetComponent<CapsuleCollider>().center = new Vector3(0, 0, 0);
+                GetComponent<CapsuleCollider>().center = Vector3.zero;
                 GetComponent<CharacterController>().height = startScale;
-                GetComponent<CharacterController>().center = new Vector3(0, 0, 0);
+                GetComponent<CharacterController>().center = Vector3.zero;
                 crouching = false;
                 
 
