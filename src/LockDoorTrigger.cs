@@ -27,7 +27,7 @@ public class LockDoorTrigger : MonoBehaviour {
             door.GetComponent<DoorHandler>().mechanismMachineState = false;
             // The door's local angles are taken from this trigger's rotation values, with y kept
             // as it is for locking.
-            door.transform.localEulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
+            door.transform.localEulerAngles = this.transform.eulerAngles;
         }
         if (col.gameObject.tag == "Player" && unlockDoor)
         {
